@@ -21,7 +21,7 @@ namespace FileTypes
             {
                 // Cue sheet over an external audio file: a fixed prefix is put before the
                 // extension of the file named by the track's command.
-                this.Text = StringTable.NhLMyhZo4(11932) + Path.GetExtension(e.GetTrackCommand().File.File).Trim(new[] { '.' }).ToUpper();
+                this.Text = StringTable.NhLMyhZo4(11932) + Path.GetExtension(e.GetTrackCommand().File.AudioFile).Trim(new[] { '.' }).ToUpper();
             }
             else
             {

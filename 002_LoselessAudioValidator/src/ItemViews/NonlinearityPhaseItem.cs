@@ -20,7 +20,7 @@ namespace ItemViews
             }
             // The stored coefficient is divided by 1000 before formatting, so 2500 shows as 2.5
             // scaled.
-            this.Text = (this.GetTrackItem().Vrfved2jo().CoefficientNonlinearityAPhase/1000.0).ToString(StringTable.NhLMyhZo4(11956));
+            this.Text = (this.GetTrackItem().GetTestResult().CoefficientNonlinearityAPhase/1000.0).ToString(StringTable.NhLMyhZo4(11956));
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using FSLib.Windows.Controls;
 
 namespace TrackListing
 {

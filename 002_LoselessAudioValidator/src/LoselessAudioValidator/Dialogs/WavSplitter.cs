@@ -359,13 +359,13 @@ namespace LoselessAudioValidator.Dialogs
         }
 
         /// <summary>
-        /// Keeps the end no lower than the file length minus the start value. With a 10 second file
-        /// and a start of 3, the end is raised to at least 7 and cannot go below 7.
+        /// Keeps the end at least one second after the start. With a start of 3, the end is raised
+        /// to at least 4 and cannot go below 4.
         /// </summary>
         private void clipDurationnumberUpDown_ValueChanged(object sender, EventArgs e)
         {
             int num = (int)this.clipDurationnumberUpDown1.Value;
-            int num2 = this.m_totalTimeInSeccond - num;
+            int num2 = num + 1;
             if (this.endTimeNumberUpDown1.Value < (decimal)num2)
             {
                 // Value is raised before Minimum, so NumericUpDown never sees a minimum above its

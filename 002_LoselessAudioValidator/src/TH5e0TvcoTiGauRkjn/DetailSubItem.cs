@@ -1,0 +1,19 @@
+namespace TH5e0TvcoTiGauRkjn
+{
+    using SubItems;
+    using TrackListing;
+
+    /// <summary>
+    /// The track's status text.
+    /// </summary>
+    internal class DetailSubItem : StatusSubItemBase
+    {
+        public DetailSubItem(TrackListItem i) : base(i) { }
+
+        protected override void ViewItemStatusChagned()
+        {
+            base.ViewItemStatusChagned();
+            Text = GetTrackItem().GetStatusText();
+        }
+    }
+}

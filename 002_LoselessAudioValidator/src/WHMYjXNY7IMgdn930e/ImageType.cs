@@ -1,0 +1,15 @@
+namespace WHMYjXNY7IMgdn930e
+{
+    /// <summary>
+    /// The picture a row shows for its status.
+    /// </summary>
+    internal enum ImageType
+    {
+        Unkonwn,
+        ImagePicture,
+        WarningGreen,
+        ImageForbitError,
+        ImageQuestionGreen,
+        ImageAlbumDeleteView
+    }
+}

@@ -1,0 +1,9 @@
+namespace f
+{
+    /// <summary>
+    /// Details of a track's validation; nothing fills or reads them yet.
+    /// </summary>
+    internal class TrackDetails
+    {
+    }
+}
