@@ -100,14 +100,15 @@ namespace LoselessAudioValidator
             string trackFile = null;
             try
             {
-                var tester = new AucdTester();
-                tester.SrcFile = item.GetDisplayPath();
+                var source = item.GetDisplayPath();
                 if (item.GetCueFile() != null)
                 {
                     trackFile = Path.GetTempFileName();
                     CutTrack(item, trackFile);
-                    tester.SrcFile = trackFile;
+                    source = trackFile;
                 }
+                var tester = new AucdTester();
+                tester.SrcFile = source;
                 tester.ProgressChanged += (o, e) => ShowStatus(e.ActionMessage, e.CurrentCount);
                 tester.RunTest();
                 Invoke(new Action(() => item.ApplyValidation(tester.Success, tester.Result, tester.ErrorInfo)));

@@ -17,7 +17,7 @@ namespace S6eYr1AGkbM2bKyHoh
         protected override void ViewItemStatusChagned()
         {
             base.ViewItemStatusChagned();
-            Text = GetTrackItem().GetTrackCommand() == null ? "" : GetTrackItem().GetTrackCommand().StartTime.ToString();
+            Text = GetTrackItem().GetTrackCommand() == null ? "" : GetTrackItem().GetTrackCommand().StartTime.ToString(@"hh\:mm\:ss\.fff");
         }
     }
 }
