@@ -39,6 +39,7 @@ public class ValidatorTests
         Assert.Equal("80%", SubItemText<HEg8KT3A4lQq1VRIoy.ConfidenceSubItem>(item));
         Assert.Equal("20 - 21000", SubItemText<DMTUmjyEpPTLww0Pvv.ChecksumSubItem>(item));
         Assert.Equal("Done", SubItemText<NncikMSYLeEn7T0lOc.ProgressSubItem>(item));
+        Assert.Equal("ImageQuestionGreen", item.ImageKey);
         Assert.True(item.IsCompleted());
 
         item.ApplyValidation(true, Result(AucdTestResultType.CDDA, 79), null);
@@ -55,6 +56,7 @@ public class ValidatorTests
         Assert.Equal("analysis failed", item.GetValidationMessage());
         Assert.Same(earlier, item.GetTestResult());
         Assert.Equal("analysis failed", SubItemText<jFcekmgUrhmFnb3stc.ErrorSubItem>(item));
+        Assert.Equal("WarningGreen", item.ImageKey);
         Assert.Contains("/music/a.flac", item.ToolTipText);
     }
 
