@@ -61,31 +61,15 @@ namespace FSLib.FileFormats.Wav
                 try
                 {
                     Cut(operation);
-                    operation.PostOperationCompleted(o => Raise(CutProcessFinished, EventArgs.Empty), null);
+                    operation.PostOperationCompleted(o => CutProcessFinished?.Invoke(this, EventArgs.Empty), null);
                 }
                 catch (Exception e)
                 {
-                    operation.PostOperationCompleted(o => Raise(CutProcessError, new CutProcessErrorEventArgs(e.Message)), null);
+                    operation.PostOperationCompleted(o => CutProcessError?.Invoke(this, new CutProcessErrorEventArgs(e.Message)), null);
                 }
             });
             thread.IsBackground = true;
             thread.Start();
-        }
-
-        void Raise<T>(EventHandler<T> handler, T e) where T : EventArgs
-        {
-            if (handler != null)
-            {
-                handler(this, e);
-            }
-        }
-
-        void Raise(EventHandler handler, EventArgs e)
-        {
-            if (handler != null)
-            {
-                handler(this, e);
-            }
         }
 
         static long ToFrame(TimeSpan time, int sampleRate)
@@ -136,7 +120,7 @@ namespace FSLib.FileFormats.Wav
                     if (percentage != reported)
                     {
                         reported = percentage;
-                        operation.Post(o => Raise(CutProgressChanged, new CutProgressChangedEventArgs((int)o)), percentage);
+                        operation.Post(o => CutProgressChanged?.Invoke(this, new CutProgressChangedEventArgs((int)o)), percentage);
                     }
                 }
             }
