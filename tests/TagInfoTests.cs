@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using FSLib.Media.TagInfo;
@@ -35,6 +36,16 @@ public class TagInfoTests
         Assert.Equal("A", ID3Helper.GetString(frame, new byte[] { 0x41, 0 }, 0, TextEncodingTypes.Unicode));
         Assert.IsType<ID3v2InvalidUnicodeByteOrderException>(Assert.Single(frame.Exceptions));
         Assert.Throws<ID3v2UnsupportedUnicodeByteOrderException>(() => ID3Helper.GetString(frame, new byte[] { 0xFE, 0xFF, 0, 0x41 }, 0, TextEncodingTypes.Unicode));
+    }
+
+    [Fact]
+    public void DescriptionPairsSplitAtTheTerminator()
+    {
+        var frame = new ID3Frame();
+        var latin = Combine(ID3Helper.GetID3FrameStringBytes(frame, "Desc", TextEncodingTypes.ISO88591), Encoding.ASCII.GetBytes("Value"));
+        Assert.Equal(new KeyValuePair<string, string>("Desc", "Value"), ID3Helper.GetDescriptionPair(frame, latin, TextEncodingTypes.ISO88591));
+        var unicode = Combine(ID3Helper.GetID3FrameStringBytes(frame, "", TextEncodingTypes.Unicode), ID3Helper.GetID3FrameStringBytes(frame, "Ab", TextEncodingTypes.Unicode));
+        Assert.Equal(new KeyValuePair<string, string>("", "Ab"), ID3Helper.GetDescriptionPair(frame, unicode, TextEncodingTypes.Unicode));
     }
 
     static byte[] AsfObject(byte[] guid, byte[] data)

@@ -409,11 +409,19 @@ namespace FSLib.Media.TagInfo
                 switch (encoding)
                 {
                     case TextEncodingTypes.ISO88591:
-                        // With a non-empty description this branch leaves the pair default, so
-                        // both key and value come back null.
+                        // A non-empty description ends at the first zero byte; the value follows it.
                         if (data[0] == 0)
                         {
                             pair = new KeyValuePair<string, string>(string.Empty, GetString(frame, data, 1, encoding));
+                        }
+                        else
+                        {
+                            int end = GetNullTerminationPosition(data, 0, encoding);
+                            if (end <= -1)
+                            {
+                                throw new ID3v2InvalidFrameDataException(frame);
+                            }
+                            pair = new KeyValuePair<string, string>(GetString(frame, data, 0, end, encoding), GetString(frame, data, end + 1, encoding));
                         }
                         break;
 
@@ -445,9 +453,8 @@ namespace FSLib.Media.TagInfo
                             throw new ID3v2InvalidFrameDataException(frame);
                         }
                         string str = GetString(frame, data, 0, num, encoding);
-                        // Starts one byte after the zero, so the value is read from an odd offset;
-                        // trailing nulls are trimmed.
-                        string str2 = GetString(frame, data, num + 1, encoding).TrimEnd(new char[] { '\0' });
+                        // Starts after the two-byte terminator; trailing nulls are trimmed.
+                        string str2 = GetString(frame, data, num + 2, encoding).TrimEnd(new char[] { '\0' });
                         pair = new KeyValuePair<string, string>(str, str2);
                         break;
                     default:
