@@ -160,6 +160,10 @@ public class MainFormTests
         // The clip's data starts with the source's frame 8000, at byte 54 of the source.
         Assert.Equal(sourceBytes.Skip(54 + 16000).Take(32000), clipBytes.Skip(44));
         Assert.Equal(100, Field<ToolStripProgressBar>(form, "progressBar1").Value);
+
+        // A later start pushes the end past it.
+        Field<NumericUpDown>(form, "clipDurationnumberUpDown1").Value = 4;
+        Assert.Equal(5, Field<NumericUpDown>(form, "endTimeNumberUpDown1").Value);
         form.Dispose();
     }
 

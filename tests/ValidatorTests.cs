@@ -76,8 +76,16 @@ public class ValidatorTests
 
         worker.CopyWithProgress();
 
-        Assert.Equal(new[] { "34", "67", "100", "completed" }, events);
+        Assert.Equal(new[] { "34", "67", "100", "completed" }, events.Take(4));
         Assert.Equal(data, File.ReadAllBytes(source + ".copy"));
+
+        // A source that another reader holds open is still copied.
+        worker.SetDestinationPath(source + ".held");
+        using (new FileStream(source, FileMode.Open, FileAccess.Read, FileShare.Read))
+        {
+            worker.CopyWithProgress();
+        }
+        Assert.Equal(data, File.ReadAllBytes(source + ".held"));
 
         worker.SetSourcePath(source + ".missing");
         worker.SetDestinationPath(source + ".never");

@@ -61,8 +61,8 @@ namespace Conversion
             pe.ActionMessage = StringResources.LocalizedText09();
 
             // The source is opened with FileMode.Open, so a missing source throws before the
-            // destination is created.
-            using (var source = new FileStream(GetSourcePath(), FileMode.Open))
+            // destination is created; it is only read.
+            using (var source = new FileStream(GetSourcePath(), FileMode.Open, FileAccess.Read))
             {
                 // An existing destination file is overwritten.
                 using (var destination = new FileStream(GetDestinationPath(), FileMode.Create))

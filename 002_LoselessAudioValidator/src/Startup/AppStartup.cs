@@ -58,9 +58,8 @@ namespace Startup
                     Updater.CheckUpdateSimple();
                     break;
                 case 1:
-                    // Only the day of the month is compared, so a check a month apart on the same
-                    // day number is skipped.
-                    if (LU.Day != DateTime.Now.Day)
+                    // The whole date is compared, so the first start of each calendar day checks.
+                    if (LU.Date != DateTime.Now.Date)
                     {
                         // The time is saved before checking, so a failed check still counts for
                         // this period.

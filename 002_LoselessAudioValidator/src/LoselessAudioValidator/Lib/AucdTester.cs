@@ -3,6 +3,7 @@ using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Diagnostics;
+using System.Globalization;
 using System.Threading;
 using LoselessAudioValidator.Properties;
 using ResourceStrings;
@@ -135,6 +136,7 @@ namespace LoselessAudioValidator.Lib
 			KillThread(stdinInput);
 			KillThread(stdoutReader);
 			KillThread(stderrReader);
+			proc.Dispose();
 
 			// Success depends only on whether a line matching the error marker was seen. The
 			// Success = true set by the output reader is overwritten here.
@@ -158,9 +160,9 @@ namespace LoselessAudioValidator.Lib
 				Match m = patMisplacedBoundaryFrequency.Match(line);
 				if (m.Success)
 				{
-					// Parsed with the current culture, so a decimal separator that differs from
-					// the culture's causes a FormatException on this thread.
-					float frequency = float.Parse(m.Groups[1].Value);
+					// Parsed with the invariant culture ('.' as the decimal point), so the locale
+					// the program runs under does not change how the numbers read.
+					float frequency = float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture);
 					// The checks run in order and the first match wins. For lines containing
 					// several labels, the earlier label takes precedence.
 					if (line.IndexOf(Text2.StringTable.NhLMyhZo4(6548)) > 0)				// High boundary frequency
