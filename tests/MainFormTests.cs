@@ -10,7 +10,7 @@ using FSLib.FileFormats.Wav;
 using LoselessAudioValidator;
 using LoselessAudioValidator.Dialogs;
 using Xunit;
-using b;
+using TrackStates;
 
 public class MainFormTests
 {
@@ -41,7 +41,7 @@ public class MainFormTests
         Assert.Equal(new[] { "disc image.wav #01", "disc image.wav #02", "disc image.wav #03" }, rows.Select(o => o.Text));
         Assert.Equal(new[] { 0, 150, 262 }, rows.Select(o => (int)Math.Round(o.GetTrackCommand().StartTime.TotalSeconds * 75)));
         Assert.Equal(Path.Combine(Path.GetDirectoryName(cue), "disc image.wav"), rows[2].GetDisplayPath());
-        Assert.Equal("00:00:02.000", rows[1].SubItems.OfType<S6eYr1AGkbM2bKyHoh.OffsetSubItem>().Single().Text);
+        Assert.Equal("00:00:02.000", rows[1].SubItems.OfType<OffsetSubItems.OffsetSubItem>().Single().Text);
         form.Dispose();
     }
 

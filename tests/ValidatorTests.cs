@@ -8,7 +8,7 @@ using Conversion;
 using LoselessAudioValidator.Lib;
 using TrackListing;
 using Xunit;
-using b;
+using TrackStates;
 
 public class ValidatorTests
 {
@@ -35,10 +35,10 @@ public class ValidatorTests
         item.ApplyValidation(true, Result(AucdTestResultType.CDDA, 80), null);
         Assert.Equal(TrackStatus.Cdda, item.GetStatus());
         Assert.Same(GroupCatalog.StatusGroups[TrackStatus.Cdda], item.Group);
-        Assert.Equal("CDDA", SubItemText<XCGN3yloj93YSRgjcD.FormatSubItem>(item));
-        Assert.Equal("80%", SubItemText<HEg8KT3A4lQq1VRIoy.ConfidenceSubItem>(item));
-        Assert.Equal("20 - 21000", SubItemText<DMTUmjyEpPTLww0Pvv.ChecksumSubItem>(item));
-        Assert.Equal("Done", SubItemText<NncikMSYLeEn7T0lOc.ProgressSubItem>(item));
+        Assert.Equal("CDDA", SubItemText<FormatSubItems.FormatSubItem>(item));
+        Assert.Equal("80%", SubItemText<ConfidenceSubItems.ConfidenceSubItem>(item));
+        Assert.Equal("20 - 21000", SubItemText<ChecksumSubItems.ChecksumSubItem>(item));
+        Assert.Equal("Done", SubItemText<ProgressSubItems.ProgressSubItem>(item));
         Assert.Equal("ImageQuestionGreen", item.ImageKey);
         Assert.True(item.IsCompleted());
 
@@ -48,14 +48,14 @@ public class ValidatorTests
 
         item.ApplyValidation(true, Result(AucdTestResultType.MPEG, 95), null);
         Assert.Equal(TrackStatus.NotCdda, item.GetStatus());
-        Assert.Equal("MPEG", SubItemText<XCGN3yloj93YSRgjcD.FormatSubItem>(item));
+        Assert.Equal("MPEG", SubItemText<FormatSubItems.FormatSubItem>(item));
 
         var earlier = item.GetTestResult();
         item.ApplyValidation(false, null, "analysis failed");
         Assert.Equal(TrackStatus.Error, item.GetStatus());
         Assert.Equal("analysis failed", item.GetValidationMessage());
         Assert.Same(earlier, item.GetTestResult());
-        Assert.Equal("analysis failed", SubItemText<jFcekmgUrhmFnb3stc.ErrorSubItem>(item));
+        Assert.Equal("analysis failed", SubItemText<ErrorSubItems.ErrorSubItem>(item));
         Assert.Equal("WarningGreen", item.ImageKey);
         Assert.Contains("/music/a.flac", item.ToolTipText);
     }

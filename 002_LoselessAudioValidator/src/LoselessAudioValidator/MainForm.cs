@@ -13,7 +13,7 @@ using LoselessAudioValidator.Dialogs;
 using LoselessAudioValidator.Lib;
 using Startup;
 using TrackListing;
-using b;
+using TrackStates;
 
 namespace LoselessAudioValidator
 {

@@ -2,7 +2,7 @@ namespace StatusTextSubItems
 {
     using TrackListing;
 
-    using b;
+    using TrackStates;
 
     internal class StatusTextSubItem : SubItems.StatusSubItemBase
     {

@@ -4,7 +4,7 @@ namespace SubItems
 {
     using TrackListing;
 
-    using b;
+    using TrackStates;
 
     /// <summary>
     /// Base for sub-items that recompute their text when the owning track's status changes.

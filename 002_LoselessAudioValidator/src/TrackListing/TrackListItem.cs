@@ -16,21 +16,21 @@ namespace TrackListing
 
     using Configuration;
 
-    using b;
-    using f;
+    using TrackStates;
+    using ValidationDetails;
     using ItemViews;
     using FileTypes;
     using StatusTextSubItems;
     using SmoothnessSubItems;
-    using WHMYjXNY7IMgdn930e;
-    using XCGN3yloj93YSRgjcD;
-    using TH5e0TvcoTiGauRkjn;
-    using DMTUmjyEpPTLww0Pvv;
-    using S6eYr1AGkbM2bKyHoh;
-    using HEg8KT3A4lQq1VRIoy;
-    using NncikMSYLeEn7T0lOc;
-    using jFcekmgUrhmFnb3stc;
-    using X6vooFrDRUXMLDDqKD;
+    using ListViewResources;
+    using FormatSubItems;
+    using DetailSubItems;
+    using ChecksumSubItems;
+    using OffsetSubItems;
+    using ConfidenceSubItems;
+    using ProgressSubItems;
+    using ErrorSubItems;
+    using ToolTipSubItems;
 
     /// <summary>
     /// A list row for one track, from either a standalone audio file or a track of a cue sheet;

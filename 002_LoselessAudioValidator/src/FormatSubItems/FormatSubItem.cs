@@ -1,21 +1,21 @@
-namespace HEg8KT3A4lQq1VRIoy
+namespace FormatSubItems
 {
     using SubItems;
     using TrackListing;
 
     /// <summary>
-    /// The possibility of the test result, in percent.
+    /// The verdict type of the test result.
     /// </summary>
-    internal class ConfidenceSubItem : StatusSubItemBase
+    internal class FormatSubItem : StatusSubItemBase
     {
-        public ConfidenceSubItem(TrackListItem i) : base(i) { }
+        public FormatSubItem(TrackListItem i) : base(i) { }
 
         protected override void ViewItemStatusChagned()
         {
             base.ViewItemStatusChagned();
             if (ShowsResultText())
             {
-                Text = GetTrackItem().GetTestResult().Possibility + "%";
+                Text = GetTrackItem().GetTestResult().Result.ToString();
             }
         }
     }

@@ -1,4 +1,4 @@
-namespace b
+namespace TrackStates
 {
     /// <summary>
     /// Where a track stands in validation; Pending, the default, is a row not yet queued.

@@ -1,4 +1,4 @@
-namespace X6vooFrDRUXMLDDqKD
+namespace ToolTipSubItems
 {
     using SubItems;
     using TrackListing;

@@ -1,4 +1,4 @@
-namespace WHMYjXNY7IMgdn930e
+namespace ListViewResources
 {
     /// <summary>
     /// The picture a row shows for its status.

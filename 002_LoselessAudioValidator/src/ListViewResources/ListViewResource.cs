@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace WHMYjXNY7IMgdn930e
+namespace ListViewResources
 {
     /// <summary>
     /// Gives a list row the icon and colour of its state. The icons themselves are missing art, so

@@ -1,4 +1,4 @@
-namespace TH5e0TvcoTiGauRkjn
+namespace DetailSubItems
 {
     using SubItems;
     using TrackListing;

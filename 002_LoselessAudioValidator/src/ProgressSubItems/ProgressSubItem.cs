@@ -1,7 +1,8 @@
-namespace NncikMSYLeEn7T0lOc
+namespace ProgressSubItems
 {
     using SubItems;
     using TrackListing;
+    using TrackStates;
 
     /// <summary>
     /// How far the track is through the validation queue.
@@ -15,10 +16,10 @@ namespace NncikMSYLeEn7T0lOc
             base.ViewItemStatusChagned();
             switch (GetTrackItem().GetStatus())
             {
-                case b.TrackStatus.Queued:
+                case TrackStatus.Queued:
                     Text = "Queued";
                     break;
-                case b.TrackStatus.Processing:
+                case TrackStatus.Processing:
                     Text = "Running";
                     break;
                 default:

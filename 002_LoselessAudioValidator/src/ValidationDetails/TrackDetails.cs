@@ -1,4 +1,4 @@
-namespace f
+namespace ValidationDetails
 {
     /// <summary>
     /// Details of a track's validation; nothing fills or reads them yet.

@@ -1,4 +1,4 @@
-namespace jFcekmgUrhmFnb3stc
+namespace ErrorSubItems
 {
     using SubItems;
     using TrackListing;

@@ -1,4 +1,4 @@
-namespace S6eYr1AGkbM2bKyHoh
+namespace OffsetSubItems
 {
     using SubItems;
     using TrackListing;

@@ -1,21 +1,21 @@
-namespace XCGN3yloj93YSRgjcD
+namespace ConfidenceSubItems
 {
     using SubItems;
     using TrackListing;
 
     /// <summary>
-    /// The verdict type of the test result.
+    /// The possibility of the test result, in percent.
     /// </summary>
-    internal class FormatSubItem : StatusSubItemBase
+    internal class ConfidenceSubItem : StatusSubItemBase
     {
-        public FormatSubItem(TrackListItem i) : base(i) { }
+        public ConfidenceSubItem(TrackListItem i) : base(i) { }
 
         protected override void ViewItemStatusChagned()
         {
             base.ViewItemStatusChagned();
             if (ShowsResultText())
             {
-                Text = GetTrackItem().GetTestResult().Result.ToString();
+                Text = GetTrackItem().GetTestResult().Possibility + "%";
             }
         }
     }

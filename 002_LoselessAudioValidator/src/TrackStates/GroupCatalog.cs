@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-namespace b
+namespace TrackStates
 {
     /// <summary>
     /// One list view group per track status; rows move between them as their status changes.

@@ -1,4 +1,4 @@
-namespace DMTUmjyEpPTLww0Pvv
+namespace ChecksumSubItems
 {
     using SubItems;
     using TrackListing;
