@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Diagnostics.CodeAnalysis;
-using System.Runtime.CompilerServices;
 using System.Runtime.ConstrainedExecution;
 using System.Text.RegularExpressions;
 using System.IO;
@@ -15,7 +14,6 @@ namespace FSLib.Media.TagInfo
     /// </summary>
     public static class ID3Helper
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static ID3Helper()
         {
             // Single-byte text uses the system default code page unless a caller assigns
@@ -25,7 +23,6 @@ namespace FSLib.Media.TagInfo
 
         public static char[] CharSpliter
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 // A new array of three null chars on every call, so callers may modify it freely;
@@ -36,14 +33,12 @@ namespace FSLib.Media.TagInfo
         }
         public static byte ByteSpliter
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return 0;
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static byte[] GetUnicodeBom()
         {
             // Little-endian UTF-16 byte order mark (FF FE), written before every non-empty Unicode
@@ -53,13 +48,11 @@ namespace FSLib.Media.TagInfo
             buffer[1] = 254;
             return buffer;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool checkID3v1Year(short? value)
         {
             // Null means no year and passes; otherwise only four-digit years 1000 to 9999 pass.
             return value == null || (value.Value >= 1000 && value.Value <= 9999);
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static short? ConvertValueToID3v1Year(byte? value)
         {
             if (value != null)
@@ -68,7 +61,6 @@ namespace FSLib.Media.TagInfo
             }
             return null;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static string ConvertValueToID3v1Track(string comment)
         {
             if (!string.IsNullOrEmpty(comment))
@@ -79,7 +71,6 @@ namespace FSLib.Media.TagInfo
             }
             return new string(CharSpliter);
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static string ConvertCharsToID3v2LanguageString(ID3Frame frame, char[] chars)
         {
             string str = new string(chars);
@@ -100,7 +91,6 @@ namespace FSLib.Media.TagInfo
 
             return str;
         }//ConvertCharsToID3v2LanguageString
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static string ConvertValueToString(int? value)
         {
             if (value != null)
@@ -109,7 +99,6 @@ namespace FSLib.Media.TagInfo
             }
             return @"null";
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static string ConvertValueToString(byte? value)
         {
             if (value != null)
@@ -118,7 +107,6 @@ namespace FSLib.Media.TagInfo
             }
             return @"null";
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static string ConvertValueToString(long? value)
         {
             if (value != null)
@@ -127,7 +115,6 @@ namespace FSLib.Media.TagInfo
             }
             return @"null";
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static string ConvertValueToString(short? value)
         {
             if (value != null)
@@ -136,7 +123,6 @@ namespace FSLib.Media.TagInfo
             }
             return @"null";
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static byte[] CopyArray(byte[] src, int start, int length)
         {
             byte[] buffer = new byte[length];
@@ -144,12 +130,10 @@ namespace FSLib.Media.TagInfo
             Buffer.BlockCopy(src, start, buffer, 0, length);
             return buffer;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static byte[] CopyArray(byte[] src, int start)
         {
             return CopyArray(src, start, src.Length - start);
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static short? ConverValueToID3v2Duration(string str)
         {
             short? nullable = null;
@@ -167,7 +151,6 @@ namespace FSLib.Media.TagInfo
         /// </summary>
         /// <param name="data">原始字节数</param>
         /// <returns>转换后的16位整数对象</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static short ConvertToShortInBigEndian(byte[] data)
         {
             // Reverses the caller's array in place, so the same array must not be converted twice;
@@ -181,7 +164,6 @@ namespace FSLib.Media.TagInfo
         /// </summary>
         /// <param name="value">16位整数对象</param>
         /// <returns>字节数组对象</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static byte[] ConvertToShortInBigEndian(short value)
         {
             byte[] bytes = BitConverter.GetBytes(value);
@@ -194,7 +176,6 @@ namespace FSLib.Media.TagInfo
         /// </summary>
         /// <param name="value">字符串</param>
         /// <returns>字节对象</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static byte? ConvertStringToByte(string value)
         {
             // Only the empty string maps to null; null input or non-digits make byte.Parse throw,
@@ -210,7 +191,6 @@ namespace FSLib.Media.TagInfo
         /// </summary>
         /// <param name="data">字节数组</param>
         /// <returns>转换后的整数对象</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static int ConvertToIn32InLittleEndian(byte[] data)
         {
             // Also reverses the caller's array in place; despite the name the input is read as
@@ -224,7 +204,6 @@ namespace FSLib.Media.TagInfo
         /// </summary>
         /// <param name="value">整数对象</param>
         /// <returns>字节数组对象</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static byte[] ConvertToIn32InLittleEndian(int value)
         {
             byte[] bytes = BitConverter.GetBytes(value);
@@ -238,7 +217,6 @@ namespace FSLib.Media.TagInfo
         /// <param name="srcArray">源字节数组</param>
         /// <param name="length">长度</param>
         /// <returns>格式化好的的字节数组</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static byte[] PaddingArray(byte[] srcArray, int length)
         {
             if (srcArray.Length < length)
@@ -251,7 +229,6 @@ namespace FSLib.Media.TagInfo
             }
             return srcArray;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static int GetNullTerminationPosition(byte[] data, int start, TextEncodingTypes encoding)
         {
             TextEncodingTypes types = encoding;
@@ -268,7 +245,6 @@ namespace FSLib.Media.TagInfo
             // string at the start.
             return 0;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static int FindUnicodeStringTermination(byte[] data, int start)
         {
             int index = start;
@@ -284,7 +260,6 @@ namespace FSLib.Media.TagInfo
             }
             return -1;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static string ConvertBytesToID3v2LanguageString(ID3Frame frame, char[] chars)
         {
             // Only the first char is checked for the empty case, so a code such as a letter
@@ -303,7 +278,6 @@ namespace FSLib.Media.TagInfo
 
         
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static int GetBomSize(TextEncodingTypes encoding)
         {
             TextEncodingTypes types = encoding;
@@ -318,12 +292,10 @@ namespace FSLib.Media.TagInfo
             // Any other encoding is treated as two bytes wide, like Unicode.
             return 2;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static string GetString(ID3Frame frame, byte[] data, int start, TextEncodingTypes encoding)
         {
             return GetString(frame, data, start, data.Length - start, encoding);
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static string GetString(ID3Frame frame, byte[] data, int start, int bytesCount, TextEncodingTypes encoding)
         {
             // Zero or negative counts give an empty string, which also covers a data array that
@@ -344,7 +316,6 @@ namespace FSLib.Media.TagInfo
 
             throw new ID3v2InvalidTextEncodingException(frame, encoding);
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static string GetUnicodeString(ID3Frame frame, byte[] data, int start, int bytesCount)
         {
             // Needs at least two bytes at start; a single remaining byte throws
@@ -367,7 +338,6 @@ namespace FSLib.Media.TagInfo
             return Encoding.Unicode.GetString(data, start, bytesCount);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static byte[] GetID3FrameStringBytes(ID3Frame frame, string str, TextEncodingTypes encode)
         {
             MemoryStream stream = new MemoryStream();
@@ -400,7 +370,6 @@ namespace FSLib.Media.TagInfo
             return stream.ToArray();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static KeyValuePair<string, string> GetDescriptionPair(ID3Frame frame, byte[] data, TextEncodingTypes encoding)
         {
             KeyValuePair<string, string> pair = new KeyValuePair<string, string>();
@@ -472,30 +441,25 @@ namespace FSLib.Media.TagInfo
 
         public static Encoding TextEncoding
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return TextEncode;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 TextEncode = value;
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static Encoding GetUnicodeEncoding()
         {
             return Encoding.Unicode;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static Encoding GetISO88591Encoding()
         {
             // Named ISO-8859-1 but returns whatever TextEncoding holds, the system default unless
             // changed.
             return TextEncoding;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static Encoding GetDefaultTextEncoding()
         {
             return TextEncoding;

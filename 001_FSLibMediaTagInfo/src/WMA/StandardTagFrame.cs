@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using System.Runtime.CompilerServices;
 using System.IO;
 
 namespace FSLib.Media.TagInfo.WMA
@@ -11,7 +10,6 @@ namespace FSLib.Media.TagInfo.WMA
     /// </summary>
     public class StandardTagFrame : FrameBase
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public StandardTagFrame()
         {
             // Object GUID in its on-disk byte order; the ASCII string form is only used for
@@ -25,12 +23,10 @@ namespace FSLib.Media.TagInfo.WMA
        
         public string Artist
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return mArtist;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 mArtist = value;
@@ -38,12 +34,10 @@ namespace FSLib.Media.TagInfo.WMA
         }
         public string Title
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return mTitle;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 mTitle = value;
@@ -51,12 +45,10 @@ namespace FSLib.Media.TagInfo.WMA
         }
         public string CopyRight
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return mCopyright;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 mCopyright = value;
@@ -64,19 +56,16 @@ namespace FSLib.Media.TagInfo.WMA
         }
         public string Comment
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return mComment;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 mComment = value;
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Read(BinaryReader br)
         {
             int maxLength = 0;

@@ -16,7 +16,6 @@ namespace Conversion
         /// <summary>
         /// 获取源文件路径。
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string GetSourcePath()
         {
             return sourcePath;
@@ -25,7 +24,6 @@ namespace Conversion
         /// <summary>
         /// 设置源文件路径。
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SetSourcePath(string path)
         {
             sourcePath = path;
@@ -34,7 +32,6 @@ namespace Conversion
         /// <summary>
         /// 获取目标文件路径。
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string GetDestinationPath()
         {
             return destinationPath;
@@ -43,7 +40,6 @@ namespace Conversion
         /// <summary>
         /// 设置目标文件路径。
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SetDestinationPath(string path)
         {
             destinationPath = path;
@@ -52,7 +48,6 @@ namespace Conversion
         /// <summary>
         /// 复制文件，并以百分比报告进度。
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void CopyWithProgress()
         {
             var pe = new ProgressEventArgs();

@@ -15,7 +15,6 @@ namespace LoselessAudioValidator.Lib
         /// </summary>
         /// <param name="content">嵌入资源。</param>
         /// <param name="path">将写入的文件路径。</param>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected static void ExtractFile(byte[] content, string path)
         {
             // The target file is created or truncated before decompression starts. If the content
@@ -48,7 +47,6 @@ namespace LoselessAudioValidator.Lib
         /// <summary>
         /// 在不立即杀死的情况下终止线程。
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected void KillThread(Thread thread)
         {
             // A null or already finished thread is left alone.
@@ -74,7 +72,6 @@ namespace LoselessAudioValidator.Lib
         /// 引发事件 <see cref="ProgressChanged"/>。
         /// </summary>
         /// <param name="_pe">事件参数</param>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected virtual void OnProgressChanged(ProgressEventArgs _pe)
         {
             // With no subscribers nothing is raised. Handlers run on the thread that calls this
@@ -93,7 +90,6 @@ namespace LoselessAudioValidator.Lib
         /// <summary>
         /// 引发事件 <see cref="RunCompleted"/>。
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected virtual void OnRunCompleted()
         {
             // The completion event carries no data. Callers read Success and ErrorInfo for the
@@ -112,7 +108,6 @@ namespace LoselessAudioValidator.Lib
         /// <summary>
         /// 引发事件 <see cref="RunError"/>。
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected virtual void OnRunError()
         {
             // The error event also carries no data. The report text is expected in ErrorInfo.
@@ -132,12 +127,10 @@ namespace LoselessAudioValidator.Lib
         /// </summary>
         public bool Success
         {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return success;
             }
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             protected set
             {
                 success = value;
@@ -154,12 +147,10 @@ namespace LoselessAudioValidator.Lib
         /// </summary>
         public string ErrorInfo
         {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return errorInfo;
             }
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
                 errorInfo = value;
