@@ -27,8 +27,7 @@ namespace FSLib.Media.TagInfo
             {
                 // A new array of three null chars on every call, so callers may modify it freely;
                 // as a string it is the empty ID3v2 language code.
-                char[] values = new char[3];
-                return values;
+                return new char[3];
             }
         }
         public static byte ByteSpliter
@@ -136,7 +135,6 @@ namespace FSLib.Media.TagInfo
         }
         internal static short? ConverValueToID3v2Duration(string str)
         {
-            short? nullable = null;
             // Throws on a null string; an all-blank string yields null, and a non-numeric one
             // makes short.Parse throw.
             str = str.Trim();
@@ -144,7 +142,7 @@ namespace FSLib.Media.TagInfo
             {
                 return short.Parse(str);
             }
-            return nullable;
+            return null;
         } 
         /// <summary>
         /// 将大尾数存储的字节数组转换为16位整数对象
@@ -191,10 +189,10 @@ namespace FSLib.Media.TagInfo
         /// </summary>
         /// <param name="data">字节数组</param>
         /// <returns>转换后的整数对象</returns>
-        internal static int ConvertToIn32InLittleEndian(byte[] data)
+        internal static int ConvertToInt32InBigEndian(byte[] data)
         {
-            // Also reverses the caller's array in place; despite the name the input is read as
-            // big-endian, e.g. {0,0,1,0} gives 256.
+            // Also reverses the caller's array in place; the input is read as big-endian, e.g.
+            // {0,0,1,0} gives 256.
             Array.Reverse(data);
             return System.BitConverter.ToInt32(data, 0);
         }
@@ -204,7 +202,7 @@ namespace FSLib.Media.TagInfo
         /// </summary>
         /// <param name="value">整数对象</param>
         /// <returns>字节数组对象</returns>
-        internal static byte[] ConvertToIn32InLittleEndian(int value)
+        internal static byte[] ConvertToInt32InBigEndian(int value)
         {
             byte[] bytes = BitConverter.GetBytes(value);
             Array.Reverse(bytes); 
@@ -223,7 +221,7 @@ namespace FSLib.Media.TagInfo
             {
                 // The new buffer is zero-filled, so the source is padded with zero bytes up to
                 // length; a longer source is returned unchanged, not truncated.
-                byte[] buffer = new byte[(length - 1) + 1];
+                byte[] buffer = new byte[length];
                 srcArray.CopyTo(buffer, 0);
                 return buffer;
             }
@@ -231,8 +229,7 @@ namespace FSLib.Media.TagInfo
         }
         internal static int GetNullTerminationPosition(byte[] data, int start, TextEncodingTypes encoding)
         {
-            TextEncodingTypes types = encoding;
-            switch (types)
+            switch (encoding)
             {
                 case TextEncodingTypes.ISO88591:
                     // Returns -1 when no zero byte follows start.
@@ -280,8 +277,7 @@ namespace FSLib.Media.TagInfo
 
         internal static int GetBomSize(TextEncodingTypes encoding)
         {
-            TextEncodingTypes types = encoding;
-            switch (types)
+            switch (encoding)
             {
                 case TextEncodingTypes.ISO88591:
                     return 1;
@@ -304,8 +300,7 @@ namespace FSLib.Media.TagInfo
             {
                 return string.Empty;
             }
-            TextEncodingTypes types = encoding;
-            switch (types)
+            switch (encoding)
             {
                 case TextEncodingTypes.ISO88591:
                     return TextEncoding.GetString(data, start, bytesCount);
@@ -320,14 +315,14 @@ namespace FSLib.Media.TagInfo
         {
             // Needs at least two bytes at start; a single remaining byte throws
             // IndexOutOfRangeException.
-            byte num = data[start];
-            byte num2 = data[start + 1];
-            if ((num == 0xff) & (num2 == 0xfe))
+            byte firstByte = data[start];
+            byte secondByte = data[start + 1];
+            if (firstByte == 0xff && secondByte == 0xfe)
             {
                 return Encoding.Unicode.GetString(data, start + 2, bytesCount - 2);
             }
             // Big-endian UTF-16 is refused outright instead of decoded.
-            if ((num == 0xfe) & (num2 == 0xff))
+            if (firstByte == 0xfe && secondByte == 0xff)
             {
                 throw new ID3v2UnsupportedUnicodeByteOrderException(frame);
             }
@@ -414,17 +409,17 @@ namespace FSLib.Media.TagInfo
                         // This pair is overwritten below; it only matters if the later steps
                         // throw.
                         pair = new KeyValuePair<string, string>(string.Empty, GetString(frame, data, 2, encoding));
-                        // ByteSpliter is zero, and data[0] is zero here, so num is always 0 and
-                        // the description is empty.
-                        int num = Array.IndexOf<byte>(data, ByteSpliter);
-                        if (num <= -1)
+                        // ByteSpliter is zero, and data[0] is zero here, so terminator is always 0
+                        // and the description is empty.
+                        int terminator = Array.IndexOf<byte>(data, ByteSpliter);
+                        if (terminator <= -1)
                         {
                             throw new ID3v2InvalidFrameDataException(frame);
                         }
-                        string str = GetString(frame, data, 0, num, encoding);
+                        string descriptionText = GetString(frame, data, 0, terminator, encoding);
                         // Starts after the two-byte terminator; trailing nulls are trimmed.
-                        string str2 = GetString(frame, data, num + 2, encoding).TrimEnd(new char[] { '\0' });
-                        pair = new KeyValuePair<string, string>(str, str2);
+                        string valueText = GetString(frame, data, terminator + 2, encoding).TrimEnd(new char[] { '\0' });
+                        pair = new KeyValuePair<string, string>(descriptionText, valueText);
                         break;
                     default:
                         break;
