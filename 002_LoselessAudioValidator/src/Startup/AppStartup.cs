@@ -9,8 +9,8 @@ namespace Startup
 {
     internal static class AppStartup
     {
-        public static readonly string LabelDefault = @"http://update.fslib.net/loseless_audio_validator/version_info.xml_g";
-        public static readonly string LabelAlternate = @"http://update.fslib.net/loseless_audio_validator/version_info.xml_PRERELEASE";
+        public static readonly string UpdateUrl = @"http://update.fslib.net/loseless_audio_validator/version_info.xml_g";
+        public static readonly string PrereleaseUpdateUrl = @"http://update.fslib.net/loseless_audio_validator/version_info.xml_PRERELEASE";
         public static readonly string LabelExtra = @"C:\.pseudo_1.2.0.0_pre";
         public static readonly string LabelFooter = @"DELETE_ME.54792F3CCD3E49B39BC064D65229F692";
 
@@ -49,7 +49,7 @@ namespace Startup
             // Handlers are attached before the check so the result events are not missed.
             Updater.Instance.NoUpdatesFound += OnNoUpdatesFound;
             Updater.Instance.Error += OnUpdateError;
-            var LU = Configuration.AppSettingsStore.AppSettings.GetLastUpdateCheck();
+            var lastCheck = Configuration.AppSettingsStore.AppSettings.GetLastUpdateCheck();
             // 0 checks on every start, 1 once per calendar day, 2 once a week; other values never
             // check.
             switch (Configuration.AppSettingsStore.AppSettings.GetUpdateCheckMode())
@@ -59,7 +59,7 @@ namespace Startup
                     break;
                 case 1:
                     // The whole date is compared, so the first start of each calendar day checks.
-                    if (LU.Date != DateTime.Now.Date)
+                    if (lastCheck.Date != DateTime.Now.Date)
                     {
                         // The time is saved before checking, so a failed check still counts for
                         // this period.
@@ -68,7 +68,7 @@ namespace Startup
                     }
                     break;
                 case 2:
-                    if ((DateTime.Now - LU).TotalDays >= 7)
+                    if ((DateTime.Now - lastCheck).TotalDays >= 7)
                     {
                         Configuration.AppSettingsStore.AppSettings.SetLastUpdateCheck(DateTime.Now);
                         Updater.CheckUpdateSimple();

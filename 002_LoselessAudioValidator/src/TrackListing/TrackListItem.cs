@@ -82,16 +82,16 @@ namespace TrackListing
                 && GetStatus() != TrackStatus.Processing;
         }
 
-        TrackDetails _worker;
+        TrackDetails _details;
 
         public TrackDetails GetDetails()
         {
-            return _worker;
+            return _details;
         }
 
         private void SetDetails(TrackDetails value)
         {
-            _worker = value;
+            _details = value;
         }
 
         private string _textFilePath;
@@ -139,10 +139,10 @@ namespace TrackListing
             _command = value;
         }
 
-        AucdTestResult _razorResult;
+        AucdTestResult _testResult;
         public AucdTestResult GetTestResult()
         {
-            return _razorResult;
+            return _testResult;
         }
 
         string _message;
@@ -321,7 +321,7 @@ namespace TrackListing
         /// message. Either verdict below the configured possibility threshold becomes
         /// LowConfidence, e.g. possibility 60 with threshold 80.
         /// </summary>
-        public void ApplyValidation(bool success, AucdTestResult razorResult, string message)
+        public void ApplyValidation(bool success, AucdTestResult testResult, string message)
         {
             SetValidationMessage(success ? "" : message);
             if (!success)
@@ -331,18 +331,18 @@ namespace TrackListing
             }
             else
             {
-                _razorResult = razorResult;
-                if (razorResult.Result == AucdTestResultType.CDDA)
+                _testResult = testResult;
+                if (testResult.Result == AucdTestResultType.CDDA)
                 {
                     // The status is set before the tooltip, so handlers run before ToolTipText
                     // changes.
-                    SetStatus(razorResult.Possibility >= AppSettingsStore.AppSettings.GetPossibilityThreshold() ? TrackStatus.Cdda : TrackStatus.LowConfidence);
-                    ToolTipText = StringResources.LocalizedText44().FormatWith(razorResult.Possibility);
+                    SetStatus(testResult.Possibility >= AppSettingsStore.AppSettings.GetPossibilityThreshold() ? TrackStatus.Cdda : TrackStatus.LowConfidence);
+                    ToolTipText = StringResources.LocalizedText44().FormatWith(testResult.Possibility);
                 }
                 else
                 {
-                    ToolTipText = StringResources.LocalizedText45().FormatWith(razorResult.Possibility, razorResult.Result.ToString());
-                    SetStatus(razorResult.Possibility >= AppSettingsStore.AppSettings.GetPossibilityThreshold() ? TrackStatus.NotCdda : TrackStatus.LowConfidence);
+                    ToolTipText = StringResources.LocalizedText45().FormatWith(testResult.Possibility, testResult.Result.ToString());
+                    SetStatus(testResult.Possibility >= AppSettingsStore.AppSettings.GetPossibilityThreshold() ? TrackStatus.NotCdda : TrackStatus.LowConfidence);
                 }
             }
 

@@ -73,8 +73,8 @@ namespace LoselessAudioValidator.Lib
 		/// <summary>
 		/// Instance fields, so each tester compiles its own copies of these patterns.
 		/// </summary>
-		Regex patMisplacedBoundaryFrequency = new Regex(Text2.StringTable.NhLMyhZo4(6314));
-		Regex patMisplacedResult = new Regex(Text2.StringTable.NhLMyhZo4(6352));
+		Regex patFrequency = new Regex(Text2.StringTable.NhLMyhZo4(6314));
+		Regex patResult = new Regex(Text2.StringTable.NhLMyhZo4(6352));
 		Regex patProgress = new Regex(Text2.StringTable.NhLMyhZo4(6442));
 
 		public AucdTester()
@@ -157,7 +157,7 @@ namespace LoselessAudioValidator.Lib
 			string line;
 			while ((line = reader.ReadLine()) != null)
 			{
-				Match m = patMisplacedBoundaryFrequency.Match(line);
+				Match m = patFrequency.Match(line);
 				if (m.Success)
 				{
 					// Parsed with the invariant culture ('.' as the decimal point), so the locale
@@ -184,7 +184,7 @@ namespace LoselessAudioValidator.Lib
 					else if (line.IndexOf(Text2.StringTable.NhLMyhZo4(6774)) != -1)		// 2nd order smoothness
 						Result.SecondOrderSmothness = frequency;
 				}
-				m = patMisplacedResult.Match(line);
+				m = patResult.Match(line);
 				if (m.Success)
 				{
 					string kind = m.Groups[1].Value;
