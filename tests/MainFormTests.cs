@@ -145,7 +145,7 @@ public class MainFormTests
         var source = TestFiles.Wav(TestFiles.TempPath("five.wav"), 5);
         var target = source + ".clip.wav";
         var form = OpenSplitter(source, target);
-        Field<NumericUpDown>(form, "clipDurationnumberUpDown1").Value = 1;
+        Field<NumericUpDown>(form, "startTimeNumberUpDown1").Value = 1;
         Field<NumericUpDown>(form, "endTimeNumberUpDown1").Value = 3;
 
         Call(form, "saveCropToolStripMenuItem_Click", null, EventArgs.Empty);
@@ -162,7 +162,7 @@ public class MainFormTests
         Assert.Equal(100, Field<ToolStripProgressBar>(form, "progressBar1").Value);
 
         // A later start pushes the end past it.
-        Field<NumericUpDown>(form, "clipDurationnumberUpDown1").Value = 4;
+        Field<NumericUpDown>(form, "startTimeNumberUpDown1").Value = 4;
         Assert.Equal(5, Field<NumericUpDown>(form, "endTimeNumberUpDown1").Value);
         form.Dispose();
     }

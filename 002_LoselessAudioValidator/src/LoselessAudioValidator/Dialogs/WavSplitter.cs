@@ -19,17 +19,17 @@ namespace LoselessAudioValidator.Dialogs
         {
             InitializeComponent();
             this.saveClipToolStripMenuItem.Enabled = false;
-            this.splitWaveToolStripMenuItem1.Click += new EventHandler(this.openToolStripMenuItem_Click);
+            this.openToolStripMenuItem.Click += new EventHandler(this.openToolStripMenuItem_Click);
             this.splitWaveButton.Click += new EventHandler(this.splitButton_Click);
-            this.clipDurationnumberUpDown1.ValueChanged += new EventHandler(this.clipDurationnumberUpDown_ValueChanged);
+            this.startTimeNumberUpDown1.ValueChanged += new EventHandler(this.startTimeNumberUpDown_ValueChanged);
             this.saveClipToolStripMenuItem.Click += new EventHandler(this.saveCropToolStripMenuItem_Click);
         }
 
         private void saveCropToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            // The start comes from clipDurationnumberUpDown1 and the end from
+            // The start comes from startTimeNumberUpDown1 and the end from
             // endTimeNumberUpDown1, both truncated to whole seconds.
-            this.m_wavCutter = new WavCutter(this.srcPath, this.dstPath, new TimeSpan(0, 0, (int)this.clipDurationnumberUpDown1.Value), new TimeSpan(0, 0, (int)this.endTimeNumberUpDown1.Value));
+            this.m_wavCutter = new WavCutter(this.srcPath, this.dstPath, new TimeSpan(0, 0, (int)this.startTimeNumberUpDown1.Value), new TimeSpan(0, 0, (int)this.endTimeNumberUpDown1.Value));
             this.m_wavCutter.CutProcessError += new EventHandler<CutProcessErrorEventArgs>(this.OnOperationFailed);
             this.m_wavCutter.CutProcessFinished += new EventHandler(this.OnOperationSucceed);
             this.m_wavCutter.CutProgressChanged += new EventHandler<CutProgressChangedEventArgs>(this.OnProgressChanged);
@@ -55,16 +55,16 @@ namespace LoselessAudioValidator.Dialogs
             this.infoTextBox.Text = (StringTable.NhLMyhZo4(3294) + wavFile.WaveFormat.WaveFormat.Channels.ToString() + StringTable.NhLMyhZo4(3308) + wavFile.WaveFormat.WaveFormat.SampleRate.ToString() + StringTable.NhLMyhZo4(3326) + wavFile.Time.TotalSeconds.ToString() + StringTable.NhLMyhZo4(3348) + wavFile.SampleCount.ToString() + StringTable.NhLMyhZo4(3370) + wavFile.WaveFormat.BitsPerSmaple.ToString());
             // Fractional seconds are dropped, so a 10.9 second file gives 10 here.
             this.m_totalTimeInSeccond = (int)wavFile.Time.TotalSeconds;
-            this.clipDurationnumberUpDown1.Value = new decimal(0);
+            this.startTimeNumberUpDown1.Value = 0;
             // The start may go up to one second before the end of the file, e.g. 0 to 9 for a 10
             // second file.
-            this.clipDurationnumberUpDown1.Maximum = (decimal)(this.m_totalTimeInSeccond - 1);
-            this.endTimeNumberUpDown1.Maximum = (decimal)this.m_totalTimeInSeccond;
+            this.startTimeNumberUpDown1.Maximum = this.m_totalTimeInSeccond - 1;
+            this.endTimeNumberUpDown1.Maximum = this.m_totalTimeInSeccond;
             // The end defaults to the full length of the file.
-            this.endTimeNumberUpDown1.Value = (decimal)this.m_totalTimeInSeccond;
+            this.endTimeNumberUpDown1.Value = this.m_totalTimeInSeccond;
             // Minimum is set after Value, so the earlier assignments are never pushed against the
             // minimum left from a previous file.
-            this.endTimeNumberUpDown1.Minimum = new decimal(1);
+            this.endTimeNumberUpDown1.Minimum = 1;
         }
 
         protected override void Dispose(bool disposing)
@@ -83,12 +83,12 @@ namespace LoselessAudioValidator.Dialogs
             this.mainMenuStrip = new System.Windows.Forms.MenuStrip();
             this.statusStrip = new System.Windows.Forms.StatusStrip();
             this.splitWaveMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.splitWaveToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.openToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.statusLabel = new System.Windows.Forms.ToolStripStatusLabel();
             this.progressBar1 = new System.Windows.Forms.ToolStripProgressBar();
             this.clipGroupBox = new System.Windows.Forms.GroupBox();
             this.endTimeNumberUpDown1 = new System.Windows.Forms.NumericUpDown();
-            this.clipDurationnumberUpDown1 = new System.Windows.Forms.NumericUpDown();
+            this.startTimeNumberUpDown1 = new System.Windows.Forms.NumericUpDown();
             this.toWavTimeLabel = new System.Windows.Forms.Label();
             this.destFileNameLabel = new System.Windows.Forms.Label();
             this.clipTimeLable = new System.Windows.Forms.Label();
@@ -105,7 +105,7 @@ namespace LoselessAudioValidator.Dialogs
             this.statusStrip.SuspendLayout();
             this.clipGroupBox.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.endTimeNumberUpDown1)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.clipDurationnumberUpDown1)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.startTimeNumberUpDown1)).BeginInit();
             this.SuspendLayout();
             // 
             // splitWaveLable
@@ -143,7 +143,7 @@ namespace LoselessAudioValidator.Dialogs
             this.statusLabel,
             this.progressBar1});
             this.statusStrip.Location = new System.Drawing.Point(0, 264);
-            this.statusStrip.Name = "statusStripQwa8f4wef";
+            this.statusStrip.Name = "statusStrip";
             this.statusStrip.Size = new System.Drawing.Size(543, 22);
             this.statusStrip.TabIndex = 2;
             this.statusStrip.Text = "statusStrip1";
@@ -151,16 +151,16 @@ namespace LoselessAudioValidator.Dialogs
             // splitWaveMenu
             // 
             this.splitWaveMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.splitWaveToolStripMenuItem1});
+            this.openToolStripMenuItem});
             this.splitWaveMenu.Name = "splitWaveMenu";
             this.splitWaveMenu.Size = new System.Drawing.Size(58, 21);
             this.splitWaveMenu.Text = "文件(&F)";
             // 
-            // splitWaveToolStripMenuItem1
+            // openToolStripMenuItem
             // 
-            this.splitWaveToolStripMenuItem1.Name = "splitWaveToolStripMenuItem1";
-            this.splitWaveToolStripMenuItem1.Size = new System.Drawing.Size(176, 22);
-            this.splitWaveToolStripMenuItem1.Text = "打开WAV(&O)";
+            this.openToolStripMenuItem.Name = "openToolStripMenuItem";
+            this.openToolStripMenuItem.Size = new System.Drawing.Size(176, 22);
+            this.openToolStripMenuItem.Text = "打开WAV(&O)";
             // 
             // statusLabel
             // 
@@ -178,7 +178,7 @@ namespace LoselessAudioValidator.Dialogs
             // clipGroupBox
             // 
             this.clipGroupBox.Controls.Add(this.endTimeNumberUpDown1);
-            this.clipGroupBox.Controls.Add(this.clipDurationnumberUpDown1);
+            this.clipGroupBox.Controls.Add(this.startTimeNumberUpDown1);
             this.clipGroupBox.Controls.Add(this.clipTimeLable2);
             this.clipGroupBox.Controls.Add(this.timeLabel2);
             this.clipGroupBox.Controls.Add(this.timeLabel);
@@ -202,13 +202,13 @@ namespace LoselessAudioValidator.Dialogs
             this.endTimeNumberUpDown1.TabIndex = 4;
             this.endTimeNumberUpDown1.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
             // 
-            // clipDurationnumberUpDown1
+            // startTimeNumberUpDown1
             // 
-            this.clipDurationnumberUpDown1.Location = new System.Drawing.Point(75, 65);
-            this.clipDurationnumberUpDown1.Name = "clipDurationnumberUpDown1";
-            this.clipDurationnumberUpDown1.Size = new System.Drawing.Size(74, 21);
-            this.clipDurationnumberUpDown1.TabIndex = 4;
-            this.clipDurationnumberUpDown1.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
+            this.startTimeNumberUpDown1.Location = new System.Drawing.Point(75, 65);
+            this.startTimeNumberUpDown1.Name = "startTimeNumberUpDown1";
+            this.startTimeNumberUpDown1.Size = new System.Drawing.Size(74, 21);
+            this.startTimeNumberUpDown1.TabIndex = 4;
+            this.startTimeNumberUpDown1.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
             // 
             // toWavTimeLabel
             // 
@@ -223,7 +223,7 @@ namespace LoselessAudioValidator.Dialogs
             // 
             this.destFileNameLabel.AutoSize = true;
             this.destFileNameLabel.Location = new System.Drawing.Point(73, 35);
-            this.destFileNameLabel.Name = "label2131ad";
+            this.destFileNameLabel.Name = "destFileNameLabel";
             this.destFileNameLabel.Size = new System.Drawing.Size(53, 12);
             this.destFileNameLabel.TabIndex = 0;
             this.destFileNameLabel.Text = StringTable.NhLMyhZo4(3772);
@@ -330,7 +330,7 @@ namespace LoselessAudioValidator.Dialogs
             this.statusStrip.PerformLayout();
             this.clipGroupBox.ResumeLayout(false);
             this.clipGroupBox.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.clipDurationnumberUpDown1)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.startTimeNumberUpDown1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.endTimeNumberUpDown1)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
@@ -362,17 +362,16 @@ namespace LoselessAudioValidator.Dialogs
         /// Keeps the end at least one second after the start. With a start of 3, the end is raised
         /// to at least 4 and cannot go below 4.
         /// </summary>
-        private void clipDurationnumberUpDown_ValueChanged(object sender, EventArgs e)
+        private void startTimeNumberUpDown_ValueChanged(object sender, EventArgs e)
         {
-            int num = (int)this.clipDurationnumberUpDown1.Value;
-            int num2 = num + 1;
-            if (this.endTimeNumberUpDown1.Value < (decimal)num2)
+            int minimumEnd = (int)this.startTimeNumberUpDown1.Value + 1;
+            if (this.endTimeNumberUpDown1.Value < minimumEnd)
             {
                 // Value is raised before Minimum, so NumericUpDown never sees a minimum above its
                 // current value.
-                this.endTimeNumberUpDown1.Value = (decimal)num2;
+                this.endTimeNumberUpDown1.Value = minimumEnd;
             }
-            this.endTimeNumberUpDown1.Minimum = (decimal)num2;
+            this.endTimeNumberUpDown1.Minimum = minimumEnd;
         }
 
         /// <summary>
@@ -415,7 +414,7 @@ namespace LoselessAudioValidator.Dialogs
 
         private ToolStripMenuItem splitWaveMenu;
 
-        private ToolStripMenuItem splitWaveToolStripMenuItem1;
+        private ToolStripMenuItem openToolStripMenuItem;
 
         private StatusStrip statusStrip;
 
@@ -429,7 +428,7 @@ namespace LoselessAudioValidator.Dialogs
 
         private NumericUpDown endTimeNumberUpDown1;
 
-        private NumericUpDown clipDurationnumberUpDown1;
+        private NumericUpDown startTimeNumberUpDown1;
 
         private Label toWavTimeLabel;
 
