@@ -9,8 +9,8 @@ using FSLib.FileFormats;
 using FSLib.FileFormats.Wav;
 using LoselessAudioValidator;
 using LoselessAudioValidator.Dialogs;
-using Xunit;
 using TrackStates;
+using Xunit;
 
 public class MainFormTests
 {

@@ -7,8 +7,8 @@ using Configuration;
 using Conversion;
 using LoselessAudioValidator.Lib;
 using TrackListing;
-using Xunit;
 using TrackStates;
+using Xunit;
 
 public class ValidatorTests
 {
